@@ -15,7 +15,7 @@ namespace EvnoMex
             label.Location = new Point(12, 12);
             label.Size = new Size(360, 110);
             label.Text = registration.ToolName[0] + Environment.NewLine + description + Environment.NewLine + Environment.NewLine
-                + "Version: " + Application.ProductVersion + Environment.NewLine
+                + "Version: " + typeof(FormAbout).Assembly.GetName().Version.ToString() + Environment.NewLine
                 + "Machine address: " + registration.MacAddress + Environment.NewLine
                 + (registration.OkFullFunctionality ? "Registered: full version" : "Not registered: trial version");
 
