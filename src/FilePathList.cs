@@ -25,7 +25,8 @@ namespace EvnoMex
                 {
                     foreach (string line in File.ReadAllLines(_listFile))
                     {
-                        if (line.Trim().Length > 0 && !paths.Contains(line.Trim())) paths.Add(line.Trim());
+                        string path = line.Trim();
+                        if (path.Length > 0 && !paths.Contains(path)) paths.Add(path);
                     }
                 }
             }

@@ -41,10 +41,9 @@ namespace DHI.Dfs
             string projection = "NON-UTM";
             int n = 0;
             if (Next(lines, ref n) != "DFS2 STAND-IN") throw new InvalidDataException("Not a dfs2 stand-in file: " + path);
-            while (n < lines.Length)
+            string line;
+            while ((line = Next(lines, ref n)) != null)
             {
-                string line = Next(lines, ref n);
-                if (line == null) break;
                 int cut = line.IndexOf(' ');
                 string key = cut < 0 ? line : line.Substring(0, cut);
                 string value = cut < 0 ? "" : line.Substring(cut + 1).Trim();
