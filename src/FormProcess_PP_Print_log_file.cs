@@ -1221,7 +1221,7 @@ namespace EvnoMex
                 for (int i = 0; i < nF; i++)
                 {
                     if (abortOnEscape()) return false;
-                    okDrainageToWrite[i] = idLabel[i] <= nDrainableLabels && Convert.ToDouble(link2DmikeSHE[i, 9]) != 0.0 && !(Convert.ToDouble(link2DmikeSHE[i, 10]) == 0.0);
+                    okDrainageToWrite[i] = idLabel[i] >= 0 && idLabel[i] <= nDrainableLabels && Convert.ToDouble(link2DmikeSHE[i, 9]) != 0.0 && !(Convert.ToDouble(link2DmikeSHE[i, 10]) == 0.0);
                     if (okDrainageToWrite[i])
                     {
                         nDrainLinks++;

@@ -64,6 +64,23 @@ namespace EvnoMex.Tests
         }
 
         [Fact]
+        public void ActiveDrainageRowWithUnknownLabel_IsLoggedAndLeftOut()
+        {
+            string plain = CopyOfExample(), dir = CopyOfExample();
+            string log = Path.Combine(dir, "X_PP_Print.log");
+            var lines = File.ReadAllLines(log).ToList();
+            lines.Insert(lines.FindIndex(l => l.EndsWith("No drainage specified")) + 1, "    6    4       1    0 : Drainage to the sea");
+            File.WriteAllLines(log, lines);
+
+            foreach (string d in new[] { plain, dir })
+                Assert.Empty(AnsweringDialogs(() => new FormProcess_PP_Print_log_file(new[] { Path.Combine(d, "X_PP_Print.log"), Path.Combine(d, "river.res11") })));
+
+            Assert.Equal(Shapes(plain, "X_drainage_coupling").Select(f => f.Geometry.ToText()), Shapes(dir, "X_drainage_coupling").Select(f => f.Geometry.ToText()));
+            Assert.Equal(3, Directory.GetFiles(dir, "*.shp").Length);
+            Assert.Contains("Drainage to the sea" + Environment.NewLine + " label not recognized", File.ReadAllText(Path.Combine(dir, "X_PP_Print_log.txt")));
+        }
+
+        [Fact]
         public void QuietRunWithoutUsableRes11_LeavesOutHPointRows()
         {
             foreach (string[] extra in new[] { new string[0], new[] { "missing.res11" } })
