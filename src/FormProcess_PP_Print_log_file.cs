@@ -118,6 +118,8 @@ namespace EvnoMex
             if (_quietMode)
             {               
                 button_FilePP_Print_Click(args);
+                // The form was never shown, so Close() only disposes it and FormClosing does not run.
+                FormProcess_PP_Print_log_file_FormClosing(this, null);
                 Close();
             }
         }
@@ -320,9 +322,10 @@ namespace EvnoMex
             _logfile.WriteLine(tString);
             int lineTagCounter = 0;
 
+            StreamReader sr = null;
             try
             {
-                StreamReader sr = new StreamReader(Path.Combine(comboBox_PathPP_Print.Items[comboBox_PathPP_Print.SelectedIndex].ToString(),
+                sr = new StreamReader(Path.Combine(comboBox_PathPP_Print.Items[comboBox_PathPP_Print.SelectedIndex].ToString(),
                     textBox_NamePP_Print.Text), System.Text.Encoding.Default, true);
 
                 String sTag1 = "MIKE SHE version";
@@ -351,6 +354,7 @@ namespace EvnoMex
             }//try
             catch
             {
+                if (sr != null) sr.Close();
                 okReading = false;
             }//catch
 
@@ -383,9 +387,10 @@ namespace EvnoMex
             string[,] link2DmikeSHE = new string[10, 10];
             int lineTagCounter = 0;
 
+            StreamReader sr = null;
             try
             {
-                StreamReader sr = new StreamReader(Path.Combine(comboBox_PathPP_Print.Items[comboBox_PathPP_Print.SelectedIndex].ToString(),
+                sr = new StreamReader(Path.Combine(comboBox_PathPP_Print.Items[comboBox_PathPP_Print.SelectedIndex].ToString(),
                     textBox_NamePP_Print.Text), System.Text.Encoding.Default, true);
 
                 //pre-process river link table
@@ -514,6 +519,7 @@ namespace EvnoMex
             }//try
             catch
             {
+                if (sr != null) sr.Close();
                 okReading = false;
             }//catch
 
@@ -668,9 +674,10 @@ namespace EvnoMex
 
             int lineTagCounter = 0;
 
+            StreamReader sr = null;
             try
             {
-                StreamReader sr = new StreamReader(Path.Combine(comboBox_PathPP_Print.Items[comboBox_PathPP_Print.SelectedIndex].ToString(),
+                sr = new StreamReader(Path.Combine(comboBox_PathPP_Print.Items[comboBox_PathPP_Print.SelectedIndex].ToString(),
                     textBox_NamePP_Print.Text), System.Text.Encoding.Default, true);
 
                 //pre-process flooding coupling table
@@ -777,9 +784,8 @@ namespace EvnoMex
                                 }
                             }
                             // A row that still does not have nSum values after the merge attempt
-                            // is reported and left empty in the table. Its null cells will then
-                            // throw when field widths are measured in the shape step, so that
-                            // shape file fails.
+                            // is reported and left empty in the table. The shape step stops at its
+                            // null cells when field widths are measured, so that shape file fails.
                             if (aux_lineada.Length == nSum)
                             {
                                 for (int j = 0; j < nSum; j++)
@@ -805,6 +811,7 @@ namespace EvnoMex
             }//try
             catch
             {
+                if (sr != null) sr.Close();
                 okReading = false;
             }//catch
 
@@ -854,6 +861,7 @@ namespace EvnoMex
                 shpTable[i].FieldLength = 0;
                 for (int j = 0; j < nL; j++)
                 {
+                    if (link2D[j, i] == null) return false;
                     if (shpTable[i].FieldLength < (link2D[j, i]).Length) { shpTable[i].FieldLength = (link2D[j, i]).Length; }
                 }
             }//for
@@ -969,9 +977,10 @@ namespace EvnoMex
 
             int lineTagCounter = 0;
 
+            StreamReader sr = null;
             try
             {
-                StreamReader sr = new StreamReader(Path.Combine(comboBox_PathPP_Print.Items[comboBox_PathPP_Print.SelectedIndex].ToString(),
+                sr = new StreamReader(Path.Combine(comboBox_PathPP_Print.Items[comboBox_PathPP_Print.SelectedIndex].ToString(),
                     textBox_NamePP_Print.Text), System.Text.Encoding.Default, true);
 
                 string sTag1 = "MAKING SZ DRAINAGE REFERENCES";
@@ -1174,6 +1183,7 @@ namespace EvnoMex
             }//try
             catch
             {
+                if (sr != null) sr.Close();
                 okReading = false;
             }//catch
 

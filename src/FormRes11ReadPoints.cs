@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
+using System.Globalization;
 using EGIS.ShapeFileLib;
 using System.Drawing;
 using DHI.Projections;
@@ -243,15 +244,15 @@ namespace EvnoMex
                 foreach (RES11_GridPoint p in res11Data.QHPoints)
                 {
                     // X and Y come from marker 2, the same point that gives the bottom level in
-                    // column 5.
-                    _Points[P, 0] = p.XMarker2.ToString();
-                    _Points[P, 1] = p.YMarker2.ToString();
+                    // column 5. X, Y and the chainage use the invariant culture, which the drainage step parses.
+                    _Points[P, 0] = p.XMarker2.ToString(CultureInfo.InvariantCulture);
+                    _Points[P, 1] = p.YMarker2.ToString(CultureInfo.InvariantCulture);
                     _Points[P, 2] = p.BranchName;
-                    _Points[P, 3] = p.Chainage.ToString();
+                    _Points[P, 3] = p.Chainage.ToString(CultureInfo.InvariantCulture);
                     _Points[P, 4] = p.type.ToString();
-                    // Columns 5 and 6 both take ZMarker2. Column 7 takes ZMarker3.
+                    // Column 5 takes ZMarker2, column 6 ZMarker1 and column 7 ZMarker3.
                     _Points[P, 5] = p.ZMarker2.ToString();
-                    _Points[P, 6] = p.ZMarker2.ToString();
+                    _Points[P, 6] = p.ZMarker1.ToString();
                     _Points[P, 7] = p.ZMarker3.ToString();
                     _Points[P, 8] = p.XFarLeft.ToString();
                     _Points[P, 9] = p.YFarLeft.ToString();

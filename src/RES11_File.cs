@@ -13,7 +13,7 @@ namespace EvnoMex
         public string BranchName;
         public double Chainage;
         public int type;                  // 1 h-point, 2 q-point
-        public double XMarker1, YMarker1;
+        public double XMarker1, YMarker1, ZMarker1;
         public double XMarker2, YMarker2, ZMarker2;
         public double XMarker3, YMarker3, ZMarker3;
         public double XFarLeft, YFarLeft, XFarRight, YFarRight;
@@ -56,7 +56,7 @@ namespace EvnoMex
                         QHPoints.Add(new RES11_GridPoint
                         {
                             BranchName = reach.Name, Chainage = g.Chainage, type = g.Type,
-                            XMarker1 = g.X[0], YMarker1 = g.Y[0],
+                            XMarker1 = g.X[0], YMarker1 = g.Y[0], ZMarker1 = g.Z[0],
                             XMarker2 = g.X[1], YMarker2 = g.Y[1], ZMarker2 = g.Z[1],
                             XMarker3 = g.X[2], YMarker3 = g.Y[2], ZMarker3 = g.Z[2],
                             XFarLeft = g.XFarLeft, YFarLeft = g.YFarLeft, XFarRight = g.XFarRight, YFarRight = g.YFarRight

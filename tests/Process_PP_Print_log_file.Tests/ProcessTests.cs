@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using NetTopologySuite.Features;
 using Xunit;
@@ -23,10 +25,14 @@ namespace EvnoMex.Tests
         {
             string dir = CopyOfExample();
             string log = Path.Combine(dir, "X_PP_Print.log");
+            string usage = Path.Combine(Registration.GetGartenixToolboxPath(), "Process_PP_Print_log_file_usage.txt");
+            int usageLines = File.Exists(usage) ? File.ReadAllLines(usage).Length : 0;
             FormProcess_PP_Print_log_file form = null;
             var boxes = AnsweringDialogs(() => form = new FormProcess_PP_Print_log_file(new[] { log, Path.Combine(dir, "river.res11") }));
 
             Assert.Empty(boxes);
+            Assert.Equal(usageLines + 1, File.ReadAllLines(usage).Length);
+            Assert.EndsWith("\t1", File.ReadAllLines(usage).Last());
             Assert.Equal(new[] { "4", "3", "5", "1", "1", "1" }, new[] { "textBox_RiverLink", "textBox_FloodCode", "textBox_DrainCode",
                 "textBox_2riverLink", "textBox_2localDepression", "textBox_2M11" }.Select(t => Count(form, t)));
 
@@ -78,6 +84,23 @@ namespace EvnoMex.Tests
             Assert.Equal(Shapes(plain, "X_drainage_coupling").Select(f => f.Geometry.ToText()), Shapes(dir, "X_drainage_coupling").Select(f => f.Geometry.ToText()));
             Assert.Equal(3, Directory.GetFiles(dir, "*.shp").Length);
             Assert.Contains("Drainage to the sea" + Environment.NewLine + " label not recognized", File.ReadAllText(Path.Combine(dir, "X_PP_Print_log.txt")));
+        }
+
+        [Fact]
+        public void FloodRowWithUnexpectedValues_OnlyFloodShapefileFails()
+        {
+            string dir = CopyOfExample();
+            string log = Path.Combine(dir, "X_PP_Print.log");
+            var lines = File.ReadAllLines(log).ToList();
+            lines.Insert(lines.FindIndex(l => l.Contains(" TRIB       250.0")) + 1, "   4  TRIB       300.0     4");
+            File.WriteAllLines(log, lines);
+
+            var boxes = AnsweringDialogs(() => new FormProcess_PP_Print_log_file(new[] { log, Path.Combine(dir, "river.res11") }));
+
+            Assert.Equal(new[] { "Error Message" }, boxes);
+            Assert.False(File.Exists(Path.Combine(dir, "X_flooding_coupling.shp")));
+            Assert.Equal(3, Shapes(dir, "X_drainage_coupling").Length);
+            Assert.Contains("Shape file for flooding coupling not created.", File.ReadAllText(Path.Combine(dir, "X_PP_Print_log.txt")));
         }
 
         [Fact]
@@ -137,11 +160,19 @@ namespace EvnoMex.Tests
         public void Res11Reader_BuildsHeaderRowPlusOneRowPerPoint()
         {
             string dir = CopyOfExample();
-            var read = new FormRes11ReadPoints(new Log(), dir, 17, Path.Combine(dir, "river.res11"));
+            string res11 = Path.Combine(dir, "river.res11");
+            File.WriteAllText(res11, File.ReadAllText(res11).Replace("500420 6100150", "500420.5 6100150"));
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("da-DK");
+            FormRes11ReadPoints read;
+            try { read = new FormRes11ReadPoints(new Log(), dir, 17, res11); }
+            finally { Thread.CurrentThread.CurrentCulture = culture; }
             Assert.Equal(6, read._nP);
             Assert.Equal(7, read._Points.GetLength(0));
             Assert.Equal(new[] { "X", "River", "Type" }, new[] { read._Points[0, 0], read._Points[0, 2], read._Points[0, 4] });
-            Assert.Equal(new[] { "500420", "6100150", "RIVER1", "1250", "1" }, Enumerable.Range(0, 5).Select(c => read._Points[3, c]));
+            // X, Y and chainage are read back with the invariant culture, whatever the user's culture
+            Assert.Equal(new[] { "500420.5", "6100150", "RIVER1", "1250", "1" }, Enumerable.Range(0, 5).Select(c => read._Points[3, c]));
+            Assert.Equal(new[] { "8,2", "9,8", "9,9" }, new[] { read._Points[3, 5], read._Points[3, 6], read._Points[3, 7] });
 
             var none = new FormRes11ReadPoints(new Log(), dir, 17, Path.Combine(dir, "missing.res11"));
             Assert.Equal(0, none._nP);
