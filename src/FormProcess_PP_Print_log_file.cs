@@ -1438,8 +1438,8 @@ namespace EvnoMex
                     }
                     else if (opD[i] == 2 && _nP > 0)
                     {
-                        string drainChainage = link2D[i, 7];
-                        double drainBranch = double.Parse(link2D[i, 8], CultureInfo.InvariantCulture);
+                        string drainBranch = link2D[i, 7];
+                        double drainChainage = double.Parse(link2D[i, 8], CultureInfo.InvariantCulture);
                         double dx;
                         double dxA = 1e35;
                         int jO = 0;
@@ -1448,9 +1448,9 @@ namespace EvnoMex
                         // whose column 4 is "2" are skipped.
                         for (int j = 1; j <= _nP; j++)
                         {
-                            if (_points[j, 2].Equals(drainChainage, StringComparison.OrdinalIgnoreCase) && !_points[j, 4].Equals("2", StringComparison.OrdinalIgnoreCase))
+                            if (_points[j, 2].Equals(drainBranch, StringComparison.OrdinalIgnoreCase) && !_points[j, 4].Equals("2", StringComparison.OrdinalIgnoreCase))
                             {
-                                dx = Math.Abs(double.Parse(_points[j, 3], CultureInfo.InvariantCulture) - drainBranch);
+                                dx = Math.Abs(double.Parse(_points[j, 3], CultureInfo.InvariantCulture) - drainChainage);
                                 // Among points with the same column 2 value, the closest column 3
                                 // value wins. A difference above 1.0 is accepted, but a warning is
                                 // shown.
@@ -1459,12 +1459,12 @@ namespace EvnoMex
                         }
                         if (!okL)
                         {
-                            MessageBox.Show("MIKESHE h-point at (" + drainChainage + " , " + drainBranch.ToString() +
+                            MessageBox.Show("MIKESHE h-point at (" + drainBranch + " , " + drainChainage.ToString() +
                                 ") not found.", "Error Message", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         }
                         else if (dxA > 1.0)
                         {
-                            MessageBox.Show("MIKESHE h-point at (" + drainChainage + " , " + drainBranch.ToString()
+                            MessageBox.Show("MIKESHE h-point at (" + drainBranch + " , " + drainChainage.ToString()
                                 + ") did not have an exact match." + Environment.NewLine +
                                 "Closest h-point was found at (" + _points[jO, 2] + "," + _points[jO, 3] + ")",
                                 "Warning Message", MessageBoxButtons.OK, MessageBoxIcon.Warning);
