@@ -1295,18 +1295,18 @@ namespace EvnoMex
             string dfs2Ext = "";
 
             //look for items
-            string sAniInc = "Drainage Levels";
-            string sAniCst = "Drainage Constants";
-            string sAniSur = "Surface topography";
-            int kAniInc = -1, kAniCst = -1, kAniSur = -1;
+            string sDrainLevel = "Drainage Levels";
+            string sDrainConstant = "Drainage Constants";
+            string sSurface = "Surface topography";
+            int kDrainLevel = -1, kDrainConstant = -1, kSurface = -1;
             // Items are matched by name prefix, ignoring case. If more than one item matches, the
             // last one wins.
             for (int i = 0; i < _dfs2FilePP.nI; i++)
             {
                 string auxStringRname = _dfs2FilePP.NameI[i].Trim();
-                if ((auxStringRname.Length >= sAniInc.Length) && (auxStringRname.Substring(0, sAniInc.Length).Equals(sAniInc, StringComparison.OrdinalIgnoreCase))) { kAniInc = i; }
-                else if ((auxStringRname.Length >= sAniCst.Length) && (auxStringRname.Substring(0, sAniCst.Length).Equals(sAniCst, StringComparison.OrdinalIgnoreCase))) { kAniCst = i; }
-                else if ((auxStringRname.Length >= sAniSur.Length) && (auxStringRname.Substring(0, sAniSur.Length).Equals(sAniSur, StringComparison.OrdinalIgnoreCase))) { kAniSur = i; }
+                if ((auxStringRname.Length >= sDrainLevel.Length) && (auxStringRname.Substring(0, sDrainLevel.Length).Equals(sDrainLevel, StringComparison.OrdinalIgnoreCase))) { kDrainLevel = i; }
+                else if ((auxStringRname.Length >= sDrainConstant.Length) && (auxStringRname.Substring(0, sDrainConstant.Length).Equals(sDrainConstant, StringComparison.OrdinalIgnoreCase))) { kDrainConstant = i; }
+                else if ((auxStringRname.Length >= sSurface.Length) && (auxStringRname.Substring(0, sSurface.Length).Equals(sSurface, StringComparison.OrdinalIgnoreCase))) { kSurface = i; }
                 dfs2Ext = dfs2Ext + _dfs2FilePP.NameI[i] + Environment.NewLine;
             }
             // Reads the header again before reading matrices; ReadDfs2Header asked for different
@@ -1316,17 +1316,17 @@ namespace EvnoMex
             // The drain depth needs both the level and the surface items, while the time constant
             // needs only its own item. A missing item is filled with the no-data value, so the
             // depth or constant written below is built from no-data values.
-            bool[] okAni = new bool[]{ kAniInc >= 0 && kAniSur >= 0, kAniCst >= 0 };
+            bool[] okItems = new bool[]{ kDrainLevel >= 0 && kSurface >= 0, kDrainConstant >= 0 };
             float[,] fGX;
             float[,] fGXs;
-            if (okAni[0])
+            if (okItems[0])
             {
-                _dfs2FilePP.kI = kAniInc;
+                _dfs2FilePP.kI = kDrainLevel;
                 _dfs2FilePP.kT = 0;
                 _dfs2FilePP.ReadMatrix_dynamic();
                 fGX = _dfs2FilePP.Values;
 
-                _dfs2FilePP.kI = kAniSur;
+                _dfs2FilePP.kI = kSurface;
                 _dfs2FilePP.kT = 0;
                 _dfs2FilePP.ReadMatrix_dynamic();
                 fGXs = _dfs2FilePP.Values;            
@@ -1337,9 +1337,9 @@ namespace EvnoMex
                 fGXs = fGX;
             }
             float[,] fGXc;
-            if (okAni[1])
+            if (okItems[1])
             {
-                _dfs2FilePP.kI = kAniCst;
+                _dfs2FilePP.kI = kDrainConstant;
                 _dfs2FilePP.kT = 0;
                 _dfs2FilePP.ReadMatrix_dynamic();
                 fGXc = _dfs2FilePP.Values;
@@ -1362,7 +1362,7 @@ namespace EvnoMex
                 link2D[ii, 10] = (fGXc[iy,ix]).ToString();
             }//for
 
-            return okAni;
+            return okItems;
         }//----------------------------------        
         //---------------------------------------------
         bool DrainCouplingT2Shape(string[,] link2D, string[] lineF, int nF, int nL, int[] opD)
