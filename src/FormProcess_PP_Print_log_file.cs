@@ -1317,36 +1317,36 @@ namespace EvnoMex
             // needs only its own item. A missing item is filled with the no-data value, so the
             // depth or constant written below is built from no-data values.
             bool[] okItems = new bool[]{ kDrainLevel >= 0 && kSurface >= 0, kDrainConstant >= 0 };
-            float[,] fGX;
-            float[,] fGXs;
+            float[,] fDrainLevel;
+            float[,] fSurface;
             if (okItems[0])
             {
                 _dfs2FilePP.kI = kDrainLevel;
                 _dfs2FilePP.kT = 0;
                 _dfs2FilePP.ReadMatrix_dynamic();
-                fGX = _dfs2FilePP.Values;
+                fDrainLevel = _dfs2FilePP.Values;
 
                 _dfs2FilePP.kI = kSurface;
                 _dfs2FilePP.kT = 0;
                 _dfs2FilePP.ReadMatrix_dynamic();
-                fGXs = _dfs2FilePP.Values;            
+                fSurface = _dfs2FilePP.Values;            
             }
             else
             {
-                fGX = Math2D.Uniform(_dfs2FilePP.nY, _dfs2FilePP.nX, _dfs2FilePP.NoDataValue);
-                fGXs = fGX;
+                fDrainLevel = Math2D.Uniform(_dfs2FilePP.nY, _dfs2FilePP.nX, _dfs2FilePP.NoDataValue);
+                fSurface = fDrainLevel;
             }
-            float[,] fGXc;
+            float[,] fDrainConstant;
             if (okItems[1])
             {
                 _dfs2FilePP.kI = kDrainConstant;
                 _dfs2FilePP.kT = 0;
                 _dfs2FilePP.ReadMatrix_dynamic();
-                fGXc = _dfs2FilePP.Values;
+                fDrainConstant = _dfs2FilePP.Values;
             }
             else
             {
-                fGXc = Math2D.Uniform(_dfs2FilePP.nY, _dfs2FilePP.nX, _dfs2FilePP.NoDataValue);
+                fDrainConstant = Math2D.Uniform(_dfs2FilePP.nY, _dfs2FilePP.nX, _dfs2FilePP.NoDataValue);
             }           
 
             _dfs2FilePP.Close();
@@ -1358,8 +1358,8 @@ namespace EvnoMex
                 // The depth is the surface minus the drain level at the cell. The indices are
                 // converted from the log's 1-based values, and the matrix is indexed by row (y)
                 // first.
-                link2D[ii, 9] = (fGXs[iy,ix] - fGX[iy,ix]).ToString();
-                link2D[ii, 10] = (fGXc[iy,ix]).ToString();
+                link2D[ii, 9] = (fSurface[iy,ix] - fDrainLevel[iy,ix]).ToString();
+                link2D[ii, 10] = (fDrainConstant[iy,ix]).ToString();
             }//for
 
             return okItems;
